@@ -1,0 +1,9 @@
+using Talrotro.Util.Api.DataTypes;
+
+namespace Talrotro.OfficeTools.DataModel.Charts
+{
+	public interface IMultiSecurityDefinitionItemsModel
+	{
+		MultiSecurityDefinitionItems MultiSecurityDefinitionItems { get; }
+	}
+}

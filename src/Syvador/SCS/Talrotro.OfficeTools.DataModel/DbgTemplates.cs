@@ -1,0 +1,10 @@
+namespace Talrotro.OfficeTools.DataModel
+{
+	public enum DbgTemplateType
+	{
+		xls,
+		doc,
+		htm,
+		dat
+	};
+}
