@@ -35,7 +35,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showType; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showType);
+                var shouldUpdateNotes = !value.Equals(_showType);
                 _showType = value;
                 if (shouldUpdateNotes)
                 {
@@ -49,7 +49,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showPrice; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showPrice);
+                var shouldUpdateNotes = !value.Equals(_showPrice);
                 _showPrice = value;
                 if (shouldUpdateNotes)
                 {
@@ -63,7 +63,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showSize; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showSize);
+                var shouldUpdateNotes = !value.Equals(_showSize);
                 _showSize = value;
                 if (shouldUpdateNotes)
                 {
@@ -77,7 +77,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showConditionCodes; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showConditionCodes);
+                var shouldUpdateNotes = !value.Equals(_showConditionCodes);
                 _showConditionCodes = value;
                 if (shouldUpdateNotes)
                 {
@@ -91,7 +91,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showQRMEquivalent; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showQRMEquivalent);
+                var shouldUpdateNotes = !value.Equals(_showQRMEquivalent);
                 _showQRMEquivalent = value;
                 if (shouldUpdateNotes)
                 {
@@ -105,7 +105,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showExchangeCode; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showExchangeCode);
+                var shouldUpdateNotes = !value.Equals(_showExchangeCode);
                 _showExchangeCode = value;
                 if (shouldUpdateNotes)
                 {
@@ -119,7 +119,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showBrokerCodes; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showBrokerCodes);
+                var shouldUpdateNotes = !value.Equals(_showBrokerCodes);
                 _showBrokerCodes = value;
                 if (shouldUpdateNotes)
                 {
@@ -133,7 +133,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showRPSCodes; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showRPSCodes);
+                var shouldUpdateNotes = !value.Equals(_showRPSCodes);
                 _showRPSCodes = value;
                 if (shouldUpdateNotes)
                 {
@@ -147,7 +147,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showRPTParty; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showRPTParty);
+                var shouldUpdateNotes = !value.Equals(_showRPTParty);
                 _showRPTParty = value;
                 if (shouldUpdateNotes)
                 {
@@ -161,7 +161,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showRPTContra; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showRPTContra);
+                var shouldUpdateNotes = !value.Equals(_showRPTContra);
                 _showRPTContra = value;
                 if (shouldUpdateNotes)
                 {
@@ -175,7 +175,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showRPTRemuneration; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showRPTRemuneration);
+                var shouldUpdateNotes = !value.Equals(_showRPTRemuneration);
                 _showRPTRemuneration = value;
                 if (shouldUpdateNotes)
                 {
@@ -189,7 +189,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showRPTAtsIndicator; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showRPTAtsIndicator);
+                var shouldUpdateNotes = !value.Equals(_showRPTAtsIndicator);
                 _showRPTAtsIndicator = value;
                 if (shouldUpdateNotes)
                 {
@@ -203,7 +203,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showBICMICCodes; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showBICMICCodes);
+                var shouldUpdateNotes = !value.Equals(_showBICMICCodes);
                 _showBICMICCodes = value;
                 if (shouldUpdateNotes)
                 {
@@ -217,7 +217,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showTradeTime; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showTradeTime);
+                var shouldUpdateNotes = !value.Equals(_showTradeTime);
                 _showTradeTime = value;
                 if (shouldUpdateNotes)
                 {
@@ -231,7 +231,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showTradeYield; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showTradeYield);
+                var shouldUpdateNotes = !value.Equals(_showTradeYield);
                 _showTradeYield = value;
                 if (shouldUpdateNotes)
                 {
@@ -245,7 +245,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showActionCodes; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showActionCodes);
+                var shouldUpdateNotes = !value.Equals(_showActionCodes);
                 _showActionCodes = value;
                 if (shouldUpdateNotes)
                 {
@@ -259,7 +259,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showIndicatorCodes; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showIndicatorCodes);
+                var shouldUpdateNotes = !value.Equals(_showIndicatorCodes);
                 _showIndicatorCodes = value;
                 if (shouldUpdateNotes)
                 {
@@ -273,7 +273,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showUpfrontPrice; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showUpfrontPrice);
+                var shouldUpdateNotes = !value.Equals(_showUpfrontPrice);
                 _showUpfrontPrice = value;
                 if (shouldUpdateNotes)
                 {
@@ -287,7 +287,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showSpread; }
             set
             {
-                var shouldUpdateNotes = value.Equals(_showSpread);
+                var shouldUpdateNotes = !value.Equals(_showSpread);
                 _showSpread = value;
                 if (shouldUpdateNotes)
                 {

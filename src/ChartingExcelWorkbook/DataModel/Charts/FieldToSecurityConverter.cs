@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System;
 using Talrotro.Util.Api.DataTypes;
-using Talrotro.R10.Services.BasicFieldServer;
 using Talrotro.OfficeTools.DataModel.Charts;
 
 namespace Talrotro.OfficeTools.DataModel.Charts

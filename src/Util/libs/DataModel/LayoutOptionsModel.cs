@@ -3,6 +3,11 @@ using System.Xml.Serialization;
 
 namespace Talrotro.OfficeTools.DataModel
 {
+    public enum LayoutOptionsModelProperty
+    {
+        LayoutPath
+    }
+
     public class LayoutOptionsModelEventArgs : EventArgs
     {
         private LayoutOptionsModelProperty _property;

@@ -1,0 +1,65 @@
+// Stand-in for the terminal API's data-type enums (Talrotro.Util.Api.DataTypes): the members the data model names.
+using System;
+
+namespace Talrotro.Util.Api.DataTypes
+{
+    /// <summary>Market sectors (yellow keys). CMDTY and COMDTY differ; M_MKT is MMKT, and each MARKETSECTOR_* name is its key where one exists.</summary>
+    public enum MARKETSECTOR
+    {
+        GOVT = 1,
+        CORP,
+        MTGE,
+        MMKT,
+        MUNI,
+        PFD,
+        EQUITY,
+        COMDTY,
+        CMDTY,
+        INDEX,
+        CURNCY,
+        INDIC,
+        MUNIBOND,
+        PHYSICAL,
+        M_MKT = MMKT,
+        MARKETSECTOR_Govt = GOVT,
+        MARKETSECTOR_Corp = CORP,
+        MARKETSECTOR_Mtge = MTGE,
+        MARKETSECTOR_M_Mkt = MMKT,
+        MARKETSECTOR_Muni = MUNI,
+        MARKETSECTOR_MuniBond = MUNIBOND,
+        MARKETSECTOR_Pfd = PFD,
+        MARKETSECTOR_Equity = EQUITY,
+        MARKETSECTOR_Comdty = COMDTY,
+        MARKETSECTOR_Index = INDEX,
+        MARKETSECTOR_Curncy = CURNCY,
+        MARKETSECTOR_Physical = PHYSICAL
+    }
+
+    /// <summary>Ticker qualifiers; GRNCY is the generic one.</summary>
+    public enum QUALIFIER
+    {
+        GRNCY
+    }
+
+    [Flags]
+    public enum FieldMarketApplicabilityMask
+    {
+        GOVERNMENT = 0x1,
+        CORPORATE = 0x2,
+        MORTGAGE = 0x4,
+        MONEY_MKT = 0x8,
+        MUNICIPAL = 0x10,
+        PREFERRED = 0x20,
+        EQUITY = 0x40,
+        COMMODITY = 0x80,
+        INDEX = 0x100,
+        CURRENCY = 0x200,
+        PHYSICAL_COMMOD = 0x400,
+        ALL_EXCEPT_COMMODITIES = GOVERNMENT | CORPORATE | MORTGAGE | MONEY_MKT | MUNICIPAL | PREFERRED | EQUITY | INDEX | CURRENCY
+    }
+
+    [Flags]
+    public enum FieldFunctionalApplicablilityMask
+    {
+    }
+}
