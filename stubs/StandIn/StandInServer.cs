@@ -44,6 +44,12 @@ namespace Talrotro.StandIn
         public byte[] Body { get; set; }
     }
 
+    /// <summary>A service of the stand-in: registers the paths it answers.</summary>
+    public interface IStandInService
+    {
+        void Register(StandInServer server);
+    }
+
     public class StandInServer : IDisposable
     {
         private readonly TcpListener listener;
@@ -92,9 +98,14 @@ namespace Talrotro.StandIn
             }
         }
 
-        /// <summary>Each service of the stand-in registers its path here.</summary>
+        /// <summary>Every service of the stand-in (each an <see cref="IStandInService"/> of this assembly) registers its paths.</summary>
         private void RegisterServices()
         {
+            foreach (Type type in typeof(StandInServer).Assembly.GetTypes())
+            {
+                if (typeof(IStandInService).IsAssignableFrom(type) && !type.IsInterface)
+                    ((IStandInService)Activator.CreateInstance(type)).Register(this);
+            }
         }
 
         private void Accept()
