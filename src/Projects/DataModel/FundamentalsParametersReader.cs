@@ -4,7 +4,6 @@ using System.Text.RegularExpressions;
 
 using Talrotro.Util;
 using Talrotro.Util.Api.DataTypes; 
-using FieldServiceDesktopSchemaV8;
 
 namespace Talrotro.OfficeTools.DataModel
 {
