@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Talrotro.Util;
 using Talrotro.Util.Api.DataTypes;
 using Talrotro.Util.Excel;
-using Talrotro.Util.Utils;
 using Microsoft.Office.Interop.Excel;
 using System.IO;
 using System.Diagnostics;
