@@ -35,10 +35,14 @@ namespace Talrotro.Util.Api.DataTypes
         MARKETSECTOR_Physical = PHYSICAL
     }
 
-    /// <summary>Ticker qualifiers; GRNCY is the generic one.</summary>
+    /// <summary>Ticker qualifiers; GRNCY is the generic one. The others are the names the data model's TickerTypeList.xml lists.</summary>
     public enum QUALIFIER
     {
-        GRNCY
+        GRNCY,
+        COMPOSITE,
+        PRIMARY,
+        OTC,
+        REGIONAL
     }
 
     [Flags]
