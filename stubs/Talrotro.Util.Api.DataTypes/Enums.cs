@@ -3,7 +3,7 @@ using System;
 
 namespace Talrotro.Util.Api.DataTypes
 {
-    /// <summary>Market sectors (yellow keys). CMDTY and COMDTY differ; M_MKT is MMKT, and each MARKETSECTOR_* name is its key where one exists.</summary>
+    /// <summary>Market sectors (yellow keys). CMDTY and COMDTY differ; M_MKT is MMKT; the MARKETSECTOR_* names are values of their own, so each key prints as its plain name.</summary>
     public enum MARKETSECTOR
     {
         GOVT = 1,
@@ -18,21 +18,19 @@ namespace Talrotro.Util.Api.DataTypes
         INDEX,
         CURNCY,
         INDIC,
-        MUNIBOND,
-        PHYSICAL,
         M_MKT = MMKT,
-        MARKETSECTOR_Govt = GOVT,
-        MARKETSECTOR_Corp = CORP,
-        MARKETSECTOR_Mtge = MTGE,
-        MARKETSECTOR_M_Mkt = MMKT,
-        MARKETSECTOR_Muni = MUNI,
-        MARKETSECTOR_MuniBond = MUNIBOND,
-        MARKETSECTOR_Pfd = PFD,
-        MARKETSECTOR_Equity = EQUITY,
-        MARKETSECTOR_Comdty = COMDTY,
-        MARKETSECTOR_Index = INDEX,
-        MARKETSECTOR_Curncy = CURNCY,
-        MARKETSECTOR_Physical = PHYSICAL
+        MARKETSECTOR_Govt = 101,
+        MARKETSECTOR_Corp,
+        MARKETSECTOR_Mtge,
+        MARKETSECTOR_M_Mkt,
+        MARKETSECTOR_Muni,
+        MARKETSECTOR_MuniBond,
+        MARKETSECTOR_Pfd,
+        MARKETSECTOR_Equity,
+        MARKETSECTOR_Comdty,
+        MARKETSECTOR_Index,
+        MARKETSECTOR_Curncy,
+        MARKETSECTOR_Physical
     }
 
     /// <summary>Ticker qualifiers; GRNCY is the generic one.</summary>

@@ -56,8 +56,8 @@ namespace Talrotro.Util.Api.DataTypes
         private static bool TryParseYellowKey(string token, out MARKETSECTOR sector)
         {
             string key = token.Replace("-", string.Empty).ToUpperInvariant();
-            sector = Array.Find(YellowKeys, k => k.ToString() == key);
-            return sector != 0;
+            sector = Enum.IsDefined(typeof(MARKETSECTOR), key) ? (MARKETSECTOR)Enum.Parse(typeof(MARKETSECTOR), key) : 0;
+            return Array.IndexOf(YellowKeys, sector) >= 0;
         }
     }
 }
