@@ -16,5 +16,29 @@ namespace Talrotro.OfficeTools.DataModel.Tests
             model.ShowSpread = true;
             Assert.Equal(2, changes);
         }
+
+        [Fact]
+        public void ChangingTheSelectedEventsRaisesChanged()
+        {
+            var model = new IntradayRawModelEvent();
+            int changes = 0;
+            model.Changed += (s, e) => changes++;
+
+            model.SelectedEvents.Add(IntradayRawModelEvent.EventStringMapping["TRADE"]);
+            model.SelectedEvents.Add(IntradayRawModelEvent.BID);
+            model.SelectedEvents.Remove(new[] { IntradayRawModelEvent.TRADE });
+            model.ShowConditionCodes = true;
+
+            Assert.Equal(4, changes);
+            Assert.Equal(new[] { IntradayRawModelEvent.BID }, model.SelectedEvents.Fields);
+        }
+
+        [Fact]
+        public void EachEventNameMapsToItsEventField()
+        {
+            Assert.Equal(10, IntradayRawModelEvent.EventStringMapping.Count);
+            foreach (var pair in IntradayRawModelEvent.EventStringMapping)
+                Assert.Equal(pair.Key, pair.Value.Mnemonic);
+        }
     }
 }
