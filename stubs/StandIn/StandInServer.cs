@@ -67,10 +67,10 @@ namespace Talrotro.StandIn
             new Thread(Accept) { IsBackground = true }.Start();
         }
 
-        /// <summary>A stand-in on a free port with the data shipped beside this assembly.</summary>
+        /// <summary>A stand-in on a free port with the data shipped beside this assembly (where it was loaded from, not a shadow copy).</summary>
         public static StandInServer Start()
         {
-            return new StandInServer(0, Path.Combine(Path.GetDirectoryName(typeof(StandInServer).Assembly.Location), "Data"));
+            return new StandInServer(0, Path.Combine(Path.GetDirectoryName(new Uri(typeof(StandInServer).Assembly.CodeBase).LocalPath), "Data"));
         }
 
         public int Port { get; private set; }
