@@ -146,6 +146,10 @@ namespace Talrotro.OfficeTools.DataModel
             {
                 for (int j = 0; j < src[i].F.Length; j++)
                 {
+                    if (dst == null)
+                    {
+                        dst = new Category[src.Length];
+                    }
                     if (j == 0)
                     {
                         dst[i].main = src[i].F[j];
