@@ -70,7 +70,7 @@ namespace Talrotro.StandIn
         /// <summary>A stand-in on a free port with the data shipped beside this assembly.</summary>
         public static StandInServer Start()
         {
-            return new StandInServer(0, Path.Combine(Path.GetDirectoryName(typeof(StandInServer).Assembly.Location), "Data"));
+            return new StandInServer(0, Path.Combine(Path.GetDirectoryName(new Uri(typeof(StandInServer).Assembly.CodeBase).LocalPath), "Data"));
         }
 
         public int Port { get; private set; }
