@@ -1,7 +1,6 @@
 using Talrotro.Api.FieldsProxy;
 using Talrotro.Util.Api.DataTypes;
 using System;
-using Talrotro.Api;
 using Talrotro.Util;
 
 namespace Talrotro.OfficeTools.DataModel
