@@ -56,7 +56,7 @@ namespace Talrotro.Util.Api.DataTypes
         private static bool TryParseYellowKey(string token, out MARKETSECTOR sector)
         {
             string key = token.Replace("-", string.Empty).ToUpperInvariant();
-            sector = Array.IndexOf(Enum.GetNames(typeof(MARKETSECTOR)), key) < 0 ? 0 : (MARKETSECTOR)Enum.Parse(typeof(MARKETSECTOR), key);
+            sector = Enum.IsDefined(typeof(MARKETSECTOR), key) ? (MARKETSECTOR)Enum.Parse(typeof(MARKETSECTOR), key) : 0;
             return Array.IndexOf(YellowKeys, sector) >= 0;
         }
     }
