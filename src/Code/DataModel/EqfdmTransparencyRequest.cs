@@ -55,6 +55,65 @@ namespace Talrotro.OfficeTools.DataModel
         #region Public Methods
 
         /// <summary>
+        /// Retrieve the transparency of a fundamental item for a fiscal period through the BDH transparency request
+        /// </summary>
+        /// <returns>
+        /// 0 if success, 1 otherwise
+        /// </returns>
+        public int Execute(
+            Security security,
+            ArdService3.TemplateLevelEnum templateLevel,
+            int templateId,
+            string currency,
+            ArdService3.FilingStatusEnum filingStatus,
+            ArdService3.ConsolidationLevelEnum consolidationLevel,
+            string fieldId,
+            string fiscalYear,
+            string fiscalPeriod,
+            out String baseUrl,
+            out String[] fieldLabel,
+            out String[] formula,
+            out String[] transparencyText)
+        {
+            baseUrl = null;
+            fieldLabel = formula = transparencyText = null;
+
+            try
+            {
+                if (this._fundamentalRequestBas == null)
+                {
+                    this._fundamentalRequestBas = new FundamentalRequestBasv();
+                }
+
+                GetTransparencyData[] items =
+                    this._fundamentalRequestBas.GetBdhDataTransparency(
+                           security.DisplayName,
+                           fieldId,
+                           null,
+                           null,
+                           CalendarTypeXSD.Company,
+                           fiscalPeriod + fiscalYear,
+                           fiscalPeriod + fiscalYear,
+                           0,
+                           (ParentConsolidatedChoice)Enum.Parse(typeof(ParentConsolidatedChoice), consolidationLevel.ToString()),
+                           (FilingStatusType)Enum.Parse(typeof(FilingStatusType), filingStatus.ToString()),
+                           currency,
+                           null,
+                           null).transparencyTreeData;
+
+                baseUrl = items[0].url;
+                fieldLabel = items.Select(item => item.fieldDescription).ToArray();
+                formula = items.Select(item => item.operationId).ToArray();
+                transparencyText = items.Select(item => item.value).ToArray();
+                return 0;
+            }
+            catch
+            {
+                return 1;
+            }
+        }
+
+        /// <summary>
         /// Retrieve transparency information using the EQFDM API
         /// </summary>
         /// <param name="ticker">

@@ -7,7 +7,8 @@ namespace Talrotro.OfficeTools.DataModel
 	{
 		Fiscal,
 		Calendar,
-		Actual
+		Actual,
+		NotApplicable
 	}
 
 	public enum FAConsolidationLevelEnum
