@@ -70,6 +70,18 @@ namespace Talrotro.StandIn
                     return ForSecurity(notes.ticker, s => Text(
                         s.Elements("notes").FirstOrDefault(n => (short)n.Attribute("fyear") == notes.fyear && (short)n.Attribute("fperiod") == notes.fperiod),
                         string.Format("No period notes for {0} fiscal year {1} period {2}", notes.ticker, notes.fyear, notes.fperiod)));
+                case ItemChoiceType1.GetTransparencyRequest:
+                case ItemChoiceType1.GetTransparencyRequestV2:
+                    var transparency = (GetTransparencyRequest)request.Item;
+                    return ForSecurity(transparency.ticker, s => Transparency(s, transparency));
+                case ItemChoiceType1.GetSegSeedRequest:
+                    var seed = (GetSegSeedRequest)request.Item;
+                    XElement owner = data.Elements("security").FirstOrDefault(s => (int)s.Attribute("bbid") == seed.bbid);
+                    return owner == null ? (object)Error(UnknownSecurity, "Unknown security of bbid " + seed.bbid) : SegSeed(owner, seed);
+                case ItemChoiceType1.SegTransparencyRequest:
+                    var segSeed = ((SegTransparencyRequest)request.Item).segSeed;
+                    XElement segment = data.Descendants("segment").FirstOrDefault(s => (int)s.Attribute("seed") == segSeed);
+                    return segment == null ? (object)Error(NoData, "No segment of seed " + segSeed) : SegTransparency(segment);
                 default:
                     return Error(NotServed, "The stand-in does not answer " + request.ItemElementName);
             }
@@ -209,6 +221,92 @@ namespace Talrotro.StandIn
             }
             int day = int.Parse(date);
             return begin ? ends.FindIndex(e => e >= day) : ends.FindLastIndex(e => e <= day);
+        }
+
+        /// <summary>
+        /// The transparency items of the field for the periods asked, in a response of the request's version: a BDH request
+        /// asks a range ("FY2022" to "FY2023": that period in each fiscal year from the first to the last), a BDP request a
+        /// fiscal year and period (when not given, "FY" in the field's latest year). When there are none the response
+        /// carries an error of its own.
+        /// </summary>
+        private static GetTransparencyResponse Transparency(XElement security, GetTransparencyRequest request)
+        {
+            var entries = security.Elements("transparency").Where(t => (string)t.Attribute("fieldId") == request.transparencyMetricId);
+            string period;
+            int first, last;
+            if (!string.IsNullOrEmpty(request.startDate))
+            {
+                Period(request.startDate, out period, out first);
+                Period(request.endDate, out _, out last);
+            }
+            else
+            {
+                period = request.fiscalPeriod ?? "FY";
+                first = last = request.fiscalYearSpecified ? request.fiscalYear
+                    : entries.Where(t => (string)t.Attribute("fperiod") == period).Select(t => (int)t.Attribute("fyear")).DefaultIfEmpty().Max();
+            }
+
+            GetTransparencyResponse response = request is GetTransparencyRequestV2 ? new GetTransparencyResponseV2() : new GetTransparencyResponse();
+            response.summary = string.Format("{0} {1} {2} {3}-{4}", request.ticker, request.transparencyMetricId, period, first, last)
+                + (request.overrides == null ? "" : "; overrides " + string.Join(", ", request.overrides.Select(o => o.name + "=" + o.value)));
+            response.transparencyTreeData = entries
+                .Where(t => (string)t.Attribute("fperiod") == period && (int)t.Attribute("fyear") >= first && (int)t.Attribute("fyear") <= last)
+                .OrderBy(t => (int)t.Attribute("fyear"))
+                .SelectMany(t => t.Elements("item").Select(i => new GetTransparencyData
+                {
+                    url = (string)t.Attribute("url"),
+                    fiscalYear = (int)t.Attribute("fyear"),
+                    fiscalPeriod = period,
+                    fieldId = (string)i.Attribute("fieldId"),
+                    fieldDescription = (string)i.Attribute("label"),
+                    operationId = (string)i.Attribute("operationId"),
+                    value = (string)i.Attribute("value"),
+                    ardXmlId = (string)t.Attribute("ardXmlId"),
+                    currency = (string)t.Attribute("currency"),
+                    units = (string)t.Attribute("units")
+                }))
+                .ToArray();
+            if (response.transparencyTreeData.Length == 0)
+                response.errorInfo = Error(NoData, string.Format("No transparency of {0} for {1} in {2} {3}-{4}", request.transparencyMetricId, request.ticker, period, first, last));
+            return response;
+        }
+
+        /// <summary>A period of a BDH date such as "FY2023" or "FQ4 2023": its name and fiscal year (0 when there is none).</summary>
+        private static void Period(string date, out string name, out int year)
+        {
+            Match period = Regex.Match(date ?? "", @"^(\D+?)\s*(\d{4})$");
+            name = period.Groups[1].Value;
+            year = period.Success ? int.Parse(period.Groups[2].Value) : 0;
+        }
+
+        /// <summary>The seed of the security's segment item that the request's field id parts, fiscal year and period name identify; 0 when none.</summary>
+        private static GetSegSeedResponse SegSeed(XElement security, GetSegSeedRequest request)
+        {
+            XElement segment = security.Elements("segment").FirstOrDefault(s =>
+                (string)s.Attribute("naic") == request.naic && (string)s.Attribute("brandid") == request.brandid
+                && (string)s.Attribute("geoid") == request.geoid && (int)s.Attribute("seqKey") == request.seqKey
+                && (int)s.Attribute("measureId") == request.measureId && (short)s.Attribute("fyear") == request.fyear
+                && (string)s.Attribute("fperiod") == request.fperiod);
+            return new GetSegSeedResponse { seed = segment == null ? 0 : (int)segment.Attribute("seed") };
+        }
+
+        private static TransparencyDataResponse SegTransparency(XElement segment)
+        {
+            return new TransparencyDataResponse
+            {
+                transparencyData = new TransparencyData
+                {
+                    transparency = (bool)segment.Attribute("transparency"),
+                    fieldId = (string)segment.Attribute("fieldId"),
+                    segSequenceNumber = (int)segment.Attribute("seqKey"),
+                    fieldLabel = (string)segment.Attribute("label"),
+                    value = (double)segment.Attribute("value"),
+                    ardXmlId = (string)segment.Attribute("ardXmlId"),
+                    sourceDocId = (string)segment.Attribute("sourceDocId"),
+                    curr = (string)segment.Attribute("currency"),
+                    units = (Unit)Enum.Parse(typeof(Unit), (string)segment.Attribute("units"))
+                }
+            };
         }
 
         private static object DlData(XElement security, DlDataRequest request)
