@@ -49,15 +49,14 @@ namespace Talrotro.OfficeTools.DataModel.Tests
         }
 
         private const int Timeout = 10000;
-        private readonly string savedProxy = Environment.GetEnvironmentVariable("TALROTRO_HFN_PROXY");
-        private readonly StandInServer server = StandInServer.Start();
+        private readonly HfnStandIn standIn = new HfnStandIn();
         private readonly ManualResetEvent release = new ManualResetEvent(true);
         private readonly ManualResetEvent entered = new ManualResetEvent(false);
         private string contentType;
 
         public BasvProxyConnectorTests()
         {
-            Environment.SetEnvironmentVariable("TALROTRO_HFN_PROXY", "http://127.0.0.1:" + server.Port + "/");
+            StandInServer server = standIn.Server;
             server.Register("/echosvc/", Echo);
             server.Register("/failsvc/", request => new StandInResponse(500, "text/plain", "service failed"));
             server.Register("/bersvc/", request =>
@@ -70,8 +69,7 @@ namespace Talrotro.OfficeTools.DataModel.Tests
         public void Dispose()
         {
             release.Set();
-            server.Dispose();
-            Environment.SetEnvironmentVariable("TALROTRO_HFN_PROXY", savedProxy);
+            standIn.Dispose();
         }
 
         /// <summary>Answers the text it was sent, upper-cased, and the path it was posted to.</summary>

@@ -7,22 +7,8 @@ using Xunit;
 namespace Talrotro.OfficeTools.DataModel.Tests
 {
     /// <summary>ServiceInformation's URL: the router's host (BasvUrlBuilder), then the service name and versions.</summary>
-    public class BasvUrlBuilderTests : IDisposable
+    public class BasvUrlBuilderTests : RegistryRoot
     {
-        private readonly string savedRoot = TalrotroRegistryKey<HKeyCurrentUser>.Root;
-        private readonly string root = @"Software\TalrotroTest" + Guid.NewGuid().ToString("N");
-
-        public BasvUrlBuilderTests()
-        {
-            TalrotroRegistryKey<HKeyCurrentUser>.Root = root;
-        }
-
-        public void Dispose()
-        {
-            TalrotroRegistryKey<HKeyCurrentUser>.Root = savedRoot;
-            Registry.CurrentUser.DeleteSubKeyTree(root, false);
-        }
-
         [Fact]
         public void ServiceUrlIsTheProdRouterThenServiceAndVersions()
         {
@@ -43,7 +29,7 @@ namespace Talrotro.OfficeTools.DataModel.Tests
         [Fact]
         public void TheRegistryFlagTurnsProdBackToTheOldPrefixOnly()
         {
-            using (RegistryKey settings = Registry.CurrentUser.CreateSubKey(root + @"\API\Settings"))
+            using (RegistryKey settings = Registry.CurrentUser.CreateSubKey(TalrotroRegistryKey<HKeyCurrentUser>.Root + @"\API\Settings"))
                 settings.SetValue("IsDisabledForNewBasvUrl", 1);
 
             Assert.Equal("http://basv-terminal.router.service.example:10799/eqfdmsrv/1/0",

@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
 using eqfdmsrv;
-using Microsoft.Win32;
 using Talrotro.OfficeTools.DataModel.Bas;
 using Talrotro.OfficeTools.DataModel.Basv;
-using Talrotro.StandIn;
 using Talrotro.Util;
 using Talrotro.Util.Api.DataTypes;
 using Xunit;
@@ -12,24 +10,14 @@ using Xunit;
 namespace Talrotro.OfficeTools.DataModel.Tests
 {
     /// <summary>The stand-in started in-process as the HFN proxy, and a registry root of the tests' own (no settings set).</summary>
-    public sealed class FundamentalsStandIn : IDisposable
+    public sealed class FundamentalsStandIn : RegistryRoot
     {
-        private readonly StandInServer server = StandInServer.Start();
-        private readonly string proxy = Environment.GetEnvironmentVariable("TALROTRO_HFN_PROXY");
-        private readonly string root = TalrotroRegistryKey<HKeyCurrentUser>.Root;
+        private readonly HfnStandIn standIn = new HfnStandIn();
 
-        public FundamentalsStandIn()
+        public override void Dispose()
         {
-            Environment.SetEnvironmentVariable("TALROTRO_HFN_PROXY", "http://127.0.0.1:" + server.Port + "/");
-            TalrotroRegistryKey<HKeyCurrentUser>.Root = @"Software\TalrotroTests\" + Guid.NewGuid().ToString("N");
-        }
-
-        public void Dispose()
-        {
-            Registry.CurrentUser.DeleteSubKeyTree(TalrotroRegistryKey<HKeyCurrentUser>.Root, false);
-            TalrotroRegistryKey<HKeyCurrentUser>.Root = root;
-            Environment.SetEnvironmentVariable("TALROTRO_HFN_PROXY", proxy);
-            server.Dispose();
+            standIn.Dispose();
+            base.Dispose();
         }
     }
 

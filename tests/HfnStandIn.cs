@@ -14,6 +14,11 @@ namespace Talrotro.OfficeTools.DataModel.Tests
             Environment.SetEnvironmentVariable("TALROTRO_HFN_PROXY", "http://127.0.0.1:" + server.Port + "/");
         }
 
+        public StandInServer Server
+        {
+            get { return server; }
+        }
+
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("TALROTRO_HFN_PROXY", previous);

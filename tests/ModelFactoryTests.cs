@@ -1,27 +1,12 @@
 using System;
-using Microsoft.Win32;
 using Talrotro.Util;
 using Talrotro.Util.Api.DataTypes;
 using Xunit;
 
 namespace Talrotro.OfficeTools.DataModel.Tests
 {
-    public class ModelFactoryTests : IDisposable
+    public class ModelFactoryTests : RegistryRoot
     {
-        private readonly string root = TalrotroRegistryKey<HKeyCurrentUser>.Root;
-        private readonly string testRoot = @"Software\Talrotro.Tests." + Guid.NewGuid().ToString("N");
-
-        public ModelFactoryTests()
-        {
-            TalrotroRegistryKey<HKeyCurrentUser>.Root = testRoot;
-        }
-
-        public void Dispose()
-        {
-            TalrotroRegistryKey<HKeyCurrentUser>.Root = root;
-            Registry.CurrentUser.DeleteSubKeyTree(testRoot, false);
-        }
-
         [Fact]
         public void ModelsStartFromTheStoredSettings()
         {

@@ -9,18 +9,15 @@ using Xunit;
 namespace Talrotro.OfficeTools.DataModel.Tests
 {
     /// <summary>Gives each test a registry root and a smart-tag menu folder of its own, removed afterwards.</summary>
-    public abstract class OwnSmartTagStore : IDisposable
+    public abstract class OwnSmartTagStore : RegistryRoot
     {
-        readonly string oldRoot = TalrotroRegistryKey<HKeyCurrentUser>.Root;
         readonly string oldMenuDir = Environment.GetEnvironmentVariable("TALROTRO_SMART_TAG_MENU_DIR");
         readonly string oldCommonFiles = Environment.GetEnvironmentVariable("CommonProgramFiles");
-        readonly string root = @"Software\TalrotroTests-" + Guid.NewGuid().ToString("N");
         protected readonly string Folder = Path.Combine(Path.GetTempPath(), "smarttag-" + Guid.NewGuid().ToString("N"));
         protected readonly Application Excel = new Application { SmartTagsRecognized = true };
 
         protected OwnSmartTagStore()
         {
-            TalrotroRegistryKey<HKeyCurrentUser>.Root = root;
             Directory.CreateDirectory(Folder);
             Environment.SetEnvironmentVariable("TALROTRO_SMART_TAG_MENU_DIR", Folder);
             // Where Excel's smart-tag installer would be; there is none here.
@@ -37,10 +34,9 @@ namespace Talrotro.OfficeTools.DataModel.Tests
             get { return SmartTagMenuSerializer.DefaultMenu; }
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            Registry.CurrentUser.DeleteSubKeyTree(root, false);
-            TalrotroRegistryKey<HKeyCurrentUser>.Root = oldRoot;
+            base.Dispose();
             Environment.SetEnvironmentVariable("TALROTRO_SMART_TAG_MENU_DIR", oldMenuDir);
             Environment.SetEnvironmentVariable("CommonProgramFiles", oldCommonFiles);
             Directory.Delete(Folder, true);
