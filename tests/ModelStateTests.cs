@@ -20,7 +20,6 @@ namespace Talrotro.OfficeTools.DataModel.Tests
             state.Add(LayoutOptionsModel.MODEL_NAME, layout);
             parameters.Periodicity = FAPeriodicityEnum.Annually;
             layout.LayoutPath = LayoutOptionsModel.LayoutType.Fundamentals;
-            layout.FireUpdateModelEvent(new LayoutOptionsModelEventArgs(LayoutOptionsModelProperty.LayoutPath));
             state.Remove(LayoutOptionsModel.MODEL_NAME);
 
             Assert.Equal(FundamentalsParametersModel.MODEL_NAME, ((AddStateModelEventArgs)seen[0]).Key);

@@ -45,6 +45,7 @@ namespace Talrotro.OfficeTools.DataModel
             set
             {
                 _layoutType = value;
+                FireUpdateModelEvent(new LayoutOptionsModelEventArgs(LayoutOptionsModelProperty.LayoutPath));
             }
             get
             {
