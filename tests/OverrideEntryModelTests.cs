@@ -113,14 +113,16 @@ namespace Talrotro.OfficeTools.DataModel.Tests
             var both = new MarketField("BOTH", FieldMarketApplicabilityMask.EQUITY | FieldMarketApplicabilityMask.GOVERNMENT);
             var metadata = new Metadata { { Eps, new IField[] { equity, govt, both } } };
 
-            Assert.Equal(new IField[] { equity, both }, Filter(metadata, MARKETSECTOR.MARKETSECTOR_Equity).LookupOverridableFields(Eps));
-            Assert.Equal(new IField[] { equity, govt, both },
-                Filter(metadata, MARKETSECTOR.MARKETSECTOR_Govt, MARKETSECTOR.MARKETSECTOR_Equity).LookupOverridableFields(Eps));
+            var ibm = new Security("IBM US Equity");
+
+            Assert.Equal(new IField[] { equity, both }, Filter(metadata, ibm).LookupOverridableFields(Eps));
+            Assert.Equal(new IField[] { equity, govt, both }, Filter(metadata, ibm, new Security("T 2 05/15/30 Govt")).LookupOverridableFields(Eps));
         }
 
-        private static OverrideMetadataYellowKeyFilter Filter(IOverrideMetadata metadata, params MARKETSECTOR[] keys)
+        /// <summary>As the add-in does: the yellow keys of the selected securities.</summary>
+        private static OverrideMetadataYellowKeyFilter Filter(IOverrideMetadata metadata, params Security[] securities)
         {
-            return new OverrideMetadataYellowKeyFilter(metadata, new YellowKeyListAdapter(keys));
+            return new OverrideMetadataYellowKeyFilter(metadata, new YellowKeyListAdapter(new SecurityList(securities).MarketSectorUnion));
         }
 
         /// <summary>A field valid for the markets of its mask.</summary>

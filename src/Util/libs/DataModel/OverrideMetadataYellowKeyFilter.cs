@@ -55,26 +55,36 @@ namespace Talrotro.OfficeTools.DataModel
             switch (marketSector)
             {
                 case MARKETSECTOR.MARKETSECTOR_Comdty:
+                case MARKETSECTOR.COMDTY:
                     return FieldMarketApplicabilityMask.COMMODITY;
                 case MARKETSECTOR.MARKETSECTOR_Corp:
+                case MARKETSECTOR.CORP:
                     return FieldMarketApplicabilityMask.CORPORATE;
                 case MARKETSECTOR.MARKETSECTOR_Curncy:
+                case MARKETSECTOR.CURNCY:
                     return FieldMarketApplicabilityMask.CURRENCY;
                 case MARKETSECTOR.MARKETSECTOR_Equity:
+                case MARKETSECTOR.EQUITY:
                     return FieldMarketApplicabilityMask.EQUITY;
                 case MARKETSECTOR.MARKETSECTOR_Govt:
+                case MARKETSECTOR.GOVT:
                     return FieldMarketApplicabilityMask.GOVERNMENT;
                 case MARKETSECTOR.MARKETSECTOR_Index:
+                case MARKETSECTOR.INDEX:
                     return FieldMarketApplicabilityMask.INDEX;
                 case MARKETSECTOR.MARKETSECTOR_Mtge:
+                case MARKETSECTOR.MTGE:
                     return FieldMarketApplicabilityMask.MORTGAGE;
                 case MARKETSECTOR.MARKETSECTOR_MuniBond:
                     return FieldMarketApplicabilityMask.MUNICIPAL;
                 case MARKETSECTOR.MARKETSECTOR_Muni:
+                case MARKETSECTOR.MUNI:
                     return FieldMarketApplicabilityMask.MONEY_MKT;
                 case MARKETSECTOR.MARKETSECTOR_M_Mkt:
+                case MARKETSECTOR.M_MKT:
                     return FieldMarketApplicabilityMask.PHYSICAL_COMMOD;
                 case MARKETSECTOR.MARKETSECTOR_Pfd:
+                case MARKETSECTOR.PFD:
                     return FieldMarketApplicabilityMask.PREFERRED;
                 case MARKETSECTOR.MARKETSECTOR_Physical:
                     throw new ArgumentException();
