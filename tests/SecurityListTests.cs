@@ -15,6 +15,7 @@ namespace Talrotro.OfficeTools.DataModel.Tests
             list.Changed += (s, e) => changes++;
 
             list.Add(new Security("SPX Index"));
+            list.Add(new Security("IBM US Equity"));
             list.Reorder(2, 0);
             list.Remove(new Security("VOD LN Equity"));
 

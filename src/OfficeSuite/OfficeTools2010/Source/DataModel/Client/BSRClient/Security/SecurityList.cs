@@ -118,6 +118,9 @@ namespace Talrotro.OfficeTools.DataModel
         /// <param name="security">The security.</param>
         public void Add(Security security)
         {
+            if (this.securities.Contains(security))
+                return;
+
             this.securities.Add(security);
             this.OnChanged();
         }
