@@ -49,7 +49,7 @@ namespace Talrotro.OfficeTools.DataModel.Tests
             YellowKeyListAdapter.Sort(keys);
 
             Assert.Equal(new[] { MARKETSECTOR.GOVT, MARKETSECTOR.MMKT, MARKETSECTOR.INDEX, MARKETSECTOR.PFD }, keys);
-            Assert.Equal(new[] { "GOVT", "M-Mkt", "INDEX", "Not Supported" }, YellowKeyListAdapter.ToStringArray(keys));
+            Assert.Equal(new[] { "GOVT", "M-Mkt", "INDEX", "PFD" }, YellowKeyListAdapter.ToStringArray(keys));
             Assert.Equal("M-Mkt", new YellowKey(MARKETSECTOR.MMKT).ToString());
             Assert.Equal(MARKETSECTOR.MMKT, YellowKeyListAdapter.Parse("m-mkt"));
             Assert.Equal(MARKETSECTOR.CMDTY, YellowKeyListAdapter.Parse("Cmdty"));

@@ -2,6 +2,7 @@ using System.IO;
 using NLog;
 using NLog.Config;
 using NLog.Targets;
+using Talrotro.Util.Api.DataTypes;
 using Xunit;
 
 namespace Talrotro.OfficeTools.DataModel.Tests
@@ -12,16 +13,26 @@ namespace Talrotro.OfficeTools.DataModel.Tests
         public void MenuConfigIsTheScreenAndTheItemsOfTheSavedMenuOrElseTheDefault()
         {
             Assert.Equal("1|" + string.Join("|", Default.EquityMenuItem), SmartTagRtdOperations.SmartTagMenuConfig("Equity"));
+            Assert.Equal("1|" + string.Join("|", Default.PfdMenuItem), SmartTagRtdOperations.SmartTagMenuConfig("Pfd"));
 
-            SmartTagMenuWebServiceSerializer.SerializedSmartTagMenu(new SmartTagMenu { Screen = 2, EquityMenuItem = new[] { "HP", "DES" } });
-            Assert.Equal("2|HP|DES", SmartTagRtdOperations.SmartTagMenuConfig("equity"));
+            // as the add-in saves the user's menus
+            var model = SmartTagModel.Load(Excel);
+            model.SelectedMenu.Remove(model.SelectedMenu.MarketSectorMenuItems);
+            model.SelectedMenu.Add("HP");
+            model.CurrentMarketSector = MARKETSECTOR.PFD;
+            model.SelectedMenu.Add("YAS");
+            model.SelectedScreen = 2;
+            model.Save(Excel);
+
+            Assert.Equal("2|HP", SmartTagRtdOperations.SmartTagMenuConfig("equity"));
+            Assert.Equal("2|" + string.Join("|", Default.PfdMenuItem) + "|YAS", SmartTagRtdOperations.SmartTagMenuConfig("Pfd"));
             Assert.Equal("2|" + string.Join("|", Default.MMktMenuItem), SmartTagRtdOperations.SmartTagMenuConfig("M-Mkt"));
         }
 
         [Fact]
         public void ATagWithNoMenuIsNotAvailable()
         {
-            Assert.Equal("1|Menu not available", SmartTagRtdOperations.SmartTagMenuConfig("Pfd"));
+            Assert.Equal("1|Menu not available", SmartTagRtdOperations.SmartTagMenuConfig("Not Supported"));
             Assert.Equal("1|Menu not available", SmartTagRtdOperations.SmartTagMenuConfig("Bogus"));
         }
 

@@ -84,6 +84,7 @@ namespace Talrotro.OfficeTools.DataModel
                 case MARKETSECTOR.EQUITY:
                 case MARKETSECTOR.MTGE:
                 case MARKETSECTOR.MUNI:
+                case MARKETSECTOR.PFD:
                     return marketSector.ToString();
                 case MARKETSECTOR.MMKT:
                     return "M-Mkt";
