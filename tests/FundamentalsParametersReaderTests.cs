@@ -197,8 +197,9 @@ namespace Talrotro.OfficeTools.DataModel.Tests
         }
 
         [Theory]
-        [InlineData("ed-0aw", "ED-1CQ")]
-        [InlineData("ed-4fm", "ED-4FQ")]
+        [InlineData("ED-0AW", "ED-1CQ")]
+        [InlineData("ed-4fd", "ED-4FQ")]
+        [InlineData("ED-8FM", "ED-8FQ")]
         [InlineData("ED-10CQ", "ED-10CQ")]
         public void ARelativeStartIsReadWithTheCodesSubstitutions(string start, string expected)
         {

@@ -43,23 +43,23 @@ namespace Talrotro.OfficeTools.DataModel
                         endDate = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day);
 
                     if (match.Groups["periods"].Value == "0")
-                        sStartDate = sStartDate.Replace("0", "1");
+                        sStartDate = ReplaceGroup(sStartDate, match.Groups["periods"], "1");
 
                     if (match.Groups["calendar"].Value.ToLower() == "a")
-                        sStartDate = sStartDate.Replace("a", "c");
+                        sStartDate = ReplaceGroup(sStartDate, match.Groups["calendar"], "c");
 
                     switch (match.Groups["periodic"].Value.ToLower())
                     {
                         case "d":
-                            sStartDate = sStartDate.Replace("d", "q");
+                            sStartDate = ReplaceGroup(sStartDate, match.Groups["periodic"], "q");
                             break;
 
                         case "m":
-                            sStartDate = sStartDate.Replace("m", "q");
+                            sStartDate = ReplaceGroup(sStartDate, match.Groups["periodic"], "q");
                             break;
 
                         case "w":
-                            sStartDate = sStartDate.Replace("w", "q");
+                            sStartDate = ReplaceGroup(sStartDate, match.Groups["periodic"], "q");
                             break;
 
                         default:
@@ -340,6 +340,12 @@ namespace Talrotro.OfficeTools.DataModel
                 value = DateTime.Now;
 
             return value;
+        }
+
+        // replace the text of the matched group only, whatever its case
+        private static string ReplaceGroup(string value, Group group, string replacement)
+        {
+            return value.Remove(group.Index, group.Length).Insert(group.Index, replacement);
         }
 
         private readonly ExcelAddress topLeft;
