@@ -199,6 +199,30 @@ namespace Talrotro.OfficeTools.DataModel.Tests
         }
 
         [Fact]
+        public void EndAsyncRequestWaitsForTheResponse()
+        {
+            release.Reset();
+            using (var connector = Connector("echosvc"))
+            {
+                IAsyncResult pending = connector.BeginAsyncRequest(new EchoRequest { Text = "later" }, Timeout, null, null);
+                Assert.True(entered.WaitOne(Timeout));
+                ThreadPool.QueueUserWorkItem(_ => { Thread.Sleep(300); release.Set(); });
+
+                Assert.Equal("LATER", connector.EndAsyncRequest(pending).Text);
+            }
+        }
+
+        [Fact]
+        public void RequestIdsEqualTheirCopiesAndNoIdEqualsNull()
+        {
+            UniqueId id = new UniqueId(), none = null;
+
+            Assert.True(id == new UniqueId(id) && id != new UniqueId());
+            Assert.True(none == null);
+            Assert.False(none != null);
+        }
+
+        [Fact]
         public void EndAsyncRequestRethrowsTheFailure()
         {
             using (var connector = Connector("failsvc"))

@@ -85,6 +85,22 @@ namespace Talrotro.OfficeTools.DataModel.Tests
         }
 
         [Fact]
+        public void ATemplateWithoutAnAssetClassOrWithBadDataIsListedButFiledNowhere()
+        {
+            localizedTemplateMetadata_t library = Library();
+            templateMetadata_t badDate = Metadata("BAD_DATE", "420838", "516", "7002");
+            badDate.date = "someday";
+            library.templateMetadata = new[] { Metadata("NO_CLASS", "", "515", "7001"), badDate, library.templateMetadata[0] };
+            var model = new DbgTemplateHeirarchy();
+            DbgTemplateHierarchyFactory.PopulateHierarchy(library, model);
+
+            Assert.Equal(3, model.Templates.Length);
+            Assert.Equal(new[] { "NO_CLASS", "EQ_VAL" }, model.TemplatesByName.Keys);
+            Assert.Equal(new[] { "510", "511" }, model.Categories["420838"].SubCategories.Keys);
+            Assert.Equal(new[] { "Portfolio Manager", "Equity Analyst" }, model.Players.Keys);
+        }
+
+        [Fact]
         public void PopulateHierarchyBuildsTheLegacyLibrary()
         {
             var library = new TemplateLibrary
@@ -105,7 +121,9 @@ namespace Talrotro.OfficeTools.DataModel.Tests
                     {
                         name = "YIELD_CURVES", type = TemplateType.htm,
                         Markets = new[] { new TPath { F = new[] { "FI", "Rates" } } }, Players = new[] { "Credit Analyst", "Portfolio Manager" }
-                    }
+                    },
+                    // no markets: listed, filed nowhere
+                    new Template { name = "NO_MARKETS", Markets = new TPath[0], Players = new[] { "Credit Analyst" } }
                 }
             };
             var model = new DbgTemplateHeirarchy();

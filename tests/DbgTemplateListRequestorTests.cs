@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Web.Services.Protocols;
+using Talrotro.OfficeTools.DataModel.DbgService;
 using Talrotro.StandIn;
 using Xunit;
 
@@ -66,6 +67,18 @@ namespace Talrotro.OfficeTools.DataModel.Tests
                 Assert.Equal(new[] { credit }, equity.Templates);
                 Assert.Equal(new[] { model.Templates[0] }, equity.SubCategories["Fundamentals"].Templates);
             });
+        }
+
+        [Fact]
+        public void ATemplateWithNoMarketsIsListedButFiledNowhere()
+        {
+            var model = new DbgTemplateHeirarchy();
+            var templates = new DBGTemplates { Template = new[] { new Template { name = "NO_MARKETS", Markets = new TPath[0] } } };
+
+            new DbgTemplateListRequestor().PopulateHeirarchy(templates, model);
+
+            Assert.Same(model.Templates[0], model.TemplatesByName["NO_MARKETS"]);
+            Assert.Null(model.Templates[0].categories);
         }
 
         [Fact]

@@ -173,6 +173,18 @@ namespace Talrotro.OfficeTools.DataModel.Tests
         }
 
         [Fact]
+        public void AnUnknownSecurityHasNoFieldsNoSecurityInfoReportAndNoTemplates()
+        {
+            using (var request = new FundamentalRequestBasv())
+            {
+                Assert.Empty(request.GetListOfFieldID("NOPE US Equity", 1));
+                Assert.Null(request.GetARDReport("NOPE US Equity", 1, FilingStatusType.Default, "-4FY", Periodicity.Annual,
+                    ParentConsolidatedChoice.Unspecified, CalendarTypeXSD.Company, DisplayOrder.Chronological, "USD", false));
+                Assert.Null(request.GetTemplates("NOPE US Equity", TemplatesType.FeaturedTemplates));
+            }
+        }
+
+        [Fact]
         public void AnUnknownSecurityAnswersAnError()
         {
             using (var request = new FundamentalRequestBasv())

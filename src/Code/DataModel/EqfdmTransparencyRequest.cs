@@ -303,7 +303,7 @@ namespace Talrotro.OfficeTools.DataModel
                     }
                 }
                 
-                if (getTransparencyResponse.errorInfo != null && getTransparencyResponse.errorInfo.ErrorCode > 0 && !string.IsNullOrEmpty(getTransparencyResponse.errorInfo.ErrorMessage))
+                if (getTransparencyResponse != null && getTransparencyResponse.errorInfo != null && getTransparencyResponse.errorInfo.ErrorCode > 0 && !string.IsNullOrEmpty(getTransparencyResponse.errorInfo.ErrorMessage))
                 {
                     errorInfoLogger.Invoke(getTransparencyResponse.errorInfo);
                 }

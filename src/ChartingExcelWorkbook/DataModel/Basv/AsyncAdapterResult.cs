@@ -140,6 +140,7 @@ namespace Talrotro.OfficeTools.DataModel.Basv
 
                 _response = response;
                 _ex = ex;
+                _isError = (ex != null);
 
                 _isCompleted = true;
                 _completedSynchronously = completedSynchronously;
@@ -151,8 +152,6 @@ namespace Talrotro.OfficeTools.DataModel.Basv
                     }
                 }
             }
-
-            _isError = (ex != null);
 
             if (!_completedSynchronously)
             {

@@ -272,6 +272,7 @@ namespace Talrotro.OfficeTools.DataModel.Basv
         /// <returns></returns>
         public TStrongResponseType EndAsyncRequest(IAsyncResult result)
         {
+            if (result != null && !result.IsCompleted) result.AsyncWaitHandle.WaitOne();
             lock (_guard)
             {
                 var asyncState =

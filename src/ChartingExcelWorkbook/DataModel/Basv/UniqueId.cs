@@ -51,13 +51,13 @@ namespace Talrotro.OfficeTools.DataModel.Basv
 
         public static bool operator ==(UniqueId u1, Object u2)
         {
-            if ((object)u1 == null) return false;
+            if ((object)u1 == null) return u2 == null;
             return u1.Equals(u2);
         }
 
         public static bool operator !=(UniqueId u1, Object u2)
         {
-            if ((object)u1 == null) return false;
+            if ((object)u1 == null) return u2 != null;
             return (!u1.Equals(u2));
         }
 

@@ -118,7 +118,7 @@ namespace Talrotro.OfficeTools.DataModel
                 {
                     LOGGER.ErrorException("Template data error. ", ex);
                 }
-                foreach (Category cat in template.categories)
+                foreach (Category cat in template.categories ?? new Category[0])
                 {
                     try
                     {

@@ -91,7 +91,7 @@ namespace Talrotro.OfficeTools.DataModel
                 {
                     LOGGER.ErrorException("Template data error. ", ex);
                 }
-                foreach (Category cat in template.categories)
+                foreach (Category cat in template.categories ?? new Category[0])
                 {
                     try
                     {
@@ -111,7 +111,7 @@ namespace Talrotro.OfficeTools.DataModel
                         LOGGER.ErrorException("Template category error. ", ex);
                     }
                 }
-                foreach (string player in template.players)
+                foreach (string player in template.players ?? new string[0])
                 {
                     if (!model.Players.ContainsKey(player))
                     {
@@ -178,7 +178,7 @@ namespace Talrotro.OfficeTools.DataModel
                 {
                     LOGGER.ErrorException("Template data error. ", ex);
                 }
-                foreach (Category cat in template.categories)
+                foreach (Category cat in template.categories ?? new Category[0])
                 {
                     try
                     {
@@ -198,7 +198,7 @@ namespace Talrotro.OfficeTools.DataModel
                         LOGGER.ErrorException("Template category error. ", ex);
                     }
                 }
-                foreach(string player in template.players)
+                foreach(string player in template.players ?? new string[0])
                 {
                     if(!model.Players.ContainsKey(player))
                     {

@@ -82,7 +82,7 @@ namespace Talrotro.OfficeTools.DataModel.Basv
             }
 
             // create our list if field Ids / labels that correspond with the data rows for the security and template
-            foreach (DataRowType dataRow in dataRows)
+            foreach (DataRowType dataRow in dataRows ?? new DataRowType[0])
             {
                 // Skip any rows that aren't actually fields. The headers include rows that - though they do not have
                 // field types - have costs and essentially titles for the columns.
@@ -222,7 +222,11 @@ namespace Talrotro.OfficeTools.DataModel.Basv
 
             // Send the get templates request
             response = GetFATemplates(security);
-            getTemplatesResponse = response.Item as GetTemplatesResponse;
+            getTemplatesResponse = response == null ? null : response.Item as GetTemplatesResponse;
+            if (getTemplatesResponse == null || getTemplatesResponse.templates == null)
+            {
+                return templatesData;
+            }
 
             // Find list of templates of the requested type in the response.
             for (int index = 0; index < getTemplatesResponse.templates.Length; ++index)
@@ -761,9 +765,9 @@ namespace Talrotro.OfficeTools.DataModel.Basv
                 {
                     Array.ForEach(dataResponse.rows, r =>
                     {
-                        if (r.@field != null && r.@field.values != null)
+                        if (r.@field != null && r.@field.values != null && dataResponse.columns != null)
                         {
-                            Array.Reverse(r.@field.values, 0, dataResponse.columns.Length);
+                            Array.Reverse(r.@field.values, 0, Math.Min(dataResponse.columns.Length, r.@field.values.Length));
                         }
                     });
                 }
@@ -1107,6 +1111,10 @@ namespace Talrotro.OfficeTools.DataModel.Basv
             {
                 securityInfoResponse = GetSecurityInfoResponse(security);
             }
+            if (securityInfoResponse == null)
+            {
+                return null;
+            }
 
             InitConnector();
 
@@ -1276,7 +1284,12 @@ namespace Talrotro.OfficeTools.DataModel.Basv
             Request secRequest = new Request();
             secRequest.ItemElementName = ItemChoiceType1.GetSecurityInfoRequest;
             secRequest.Item = req;
-            GetSecurityInfoResponse secResp = this._eqfdmsrvConnector.SendRequest(secRequest, this._timeout, false).Item as GetSecurityInfoResponse;
+            Response secResponse = this._eqfdmsrvConnector.SendRequest(secRequest, this._timeout, false);
+            GetSecurityInfoResponse secResp = secResponse == null ? null : secResponse.Item as GetSecurityInfoResponse;
+            if (secResp == null)
+            {
+                return secResponse;
+            }
 
             // Create the GetTemplates request specifying dynamic SS reports.
             GetTemplatesRequest templateRequest = new GetTemplatesRequest();

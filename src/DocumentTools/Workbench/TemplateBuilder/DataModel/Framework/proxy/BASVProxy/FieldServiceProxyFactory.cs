@@ -46,6 +46,8 @@ namespace Talrotro.OfficeTools.DataModel
             try
             {
                 string value = string.Empty;
+                int timeout;
+                byte version;
                 value = config.Get("FieldsServiceProxyBASServiceName");
                 if (value != null)
                 {
@@ -53,21 +55,21 @@ namespace Talrotro.OfficeTools.DataModel
                 }
 
                 value = config.Get("FieldsServiceProxyRequestTimeout");
-                if (value != null)
+                if (value != null && int.TryParse(value, out timeout))
                 {
-                    int.TryParse(value, out requestTimeout);
+                    requestTimeout = timeout;
                 }
                 
                 value = config.Get("FieldsServiceProxyBASServiceVersionMajor");
-                if (value != null)
+                if (value != null && byte.TryParse(value, out version))
                 {
-                    byte.TryParse(value, out majorVersion);
+                    majorVersion = version;
                 }
 
                 value = config.Get("FieldsServiceProxyBASServiceVersionMinor");
-                if (value != null)
+                if (value != null && byte.TryParse(value, out version))
                 {
-                    byte.TryParse(value, out minorVersion);
+                    minorVersion = version;
                 }
 
                 value = config.Get("FieldsServiceProxyBASRouter");
