@@ -31,6 +31,7 @@ namespace Talrotro.OfficeTools.DataModel.Tests
             Assert.Equal(4, chart.GetSecurityLinesCount());
             Assert.Equal(4, items.FieldsCount);
             Assert.Equal("SPX Index", items[0].Security1.DisplayName);
+            Assert.Equal(MultiSecurityNoSpreadRatioChartsModel.Period.Daily, chart.ChartPeriod);
         }
 
         [Fact]

@@ -111,12 +111,16 @@ namespace Talrotro.OfficeTools.DataModel.Tests
             var equity = new MarketField("EQY_ONLY", FieldMarketApplicabilityMask.EQUITY);
             var govt = new MarketField("GOVT_ONLY", FieldMarketApplicabilityMask.GOVERNMENT);
             var both = new MarketField("BOTH", FieldMarketApplicabilityMask.EQUITY | FieldMarketApplicabilityMask.GOVERNMENT);
-            var metadata = new Metadata { { Eps, new IField[] { equity, govt, both } } };
+            var muni = new MarketField("MUNI_ONLY", FieldMarketApplicabilityMask.MUNICIPAL);
+            var moneyMarket = new MarketField("MMKT_ONLY", FieldMarketApplicabilityMask.MONEY_MKT);
+            var metadata = new Metadata { { Eps, new IField[] { equity, govt, both, muni, moneyMarket } } };
 
             var ibm = new Security("IBM US Equity");
 
             Assert.Equal(new IField[] { equity, both }, Filter(metadata, ibm).LookupOverridableFields(Eps));
             Assert.Equal(new IField[] { equity, govt, both }, Filter(metadata, ibm, new Security("T 2 05/15/30 Govt")).LookupOverridableFields(Eps));
+            Assert.Equal(new IField[] { muni }, Filter(metadata, new Security("NYC 5 06/01/35 Muni")).LookupOverridableFields(Eps));
+            Assert.Equal(new IField[] { moneyMarket }, Filter(metadata, new Security("GE CP 03/01/27 M-Mkt")).LookupOverridableFields(Eps));
         }
 
         /// <summary>As the add-in does: the yellow keys of the selected securities.</summary>

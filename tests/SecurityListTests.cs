@@ -54,7 +54,8 @@ namespace Talrotro.OfficeTools.DataModel.Tests
             Assert.Equal(MARKETSECTOR.MMKT, YellowKeyListAdapter.Parse("m-mkt"));
             Assert.Equal(MARKETSECTOR.CMDTY, YellowKeyListAdapter.Parse("Cmdty"));
             Assert.Equal(MARKETSECTOR.COMDTY, YellowKeyListAdapter.Parse("Comdty"));
-            Assert.Throws<FormatException>(() => YellowKeyListAdapter.Parse("Pfd"));
+            Assert.Equal(MARKETSECTOR.PFD, YellowKeyListAdapter.Parse("Pfd"));
+            Assert.Throws<FormatException>(() => YellowKeyListAdapter.Parse("Bogus"));
         }
 
         [Fact]

@@ -34,6 +34,7 @@ namespace Talrotro.OfficeTools.DataModel
         public void RemoveAll()
         {
             fields.Clear();
+            OnChanged();
         }
 
         public void Remove(IField[] fieldsToRemove)
@@ -57,6 +58,7 @@ namespace Talrotro.OfficeTools.DataModel
             int index = fields.IndexOf(replace);
             fields.Remove(replace);
             fields.Insert(index, field);
+            OnChanged();
         }
 
         /// <see cref="IReorder.Reorder"/>

@@ -20,7 +20,7 @@ namespace Talrotro.OfficeTools.DataModel
         {            
             LanguageUtil.SetUiLanguage(cultureName, (cultureInfo) => Resources.Culture = cultureInfo, true);
 
-            switch (key.ToUpper())
+            switch (key.ToUpperInvariant())
             {
                 case "CUSTOMIZE_BB_FUNC":
                     return Resources.CUSTOMIZE_BB_FUNC;

@@ -309,6 +309,7 @@ namespace Talrotro.OfficeTools.DataModel
                 installer.Start();
 
                 installer.WaitForExit();
+                installer.Dispose();
 
                 var command = new CommandVBA(() => ExcelUtilVba.ActivateActiveCell(app));
                 command.ExecuteCommandRepeat(10);

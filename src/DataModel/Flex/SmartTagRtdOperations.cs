@@ -118,14 +118,14 @@ namespace Talrotro.OfficeTools.DataModel
 
         public static string EncloseYellowKey(string source)
         {
-            string regex = @"\s(?<yk>M-Mkt)";
+            string regex = @"\s(?<yk>M-Mkt)\b";
 
             if (String.IsNullOrEmpty(source))
                 return String.Empty;
 
             foreach (string key in Enum.GetNames(typeof(Market)))
             {
-                regex += @"|\s(?<yk>" + key + ")";
+                regex += @"|\s(?<yk>" + key + @")\b";
             }
 
             Regex r = new Regex(regex,

@@ -42,7 +42,7 @@ namespace Talrotro.OfficeTools.DataModel
 
             foreach (IField key in excluded)
             {
-                this.excluded.Add(key, true);
+                this.excluded[key] = true;
             }
         }
 

@@ -39,6 +39,10 @@ namespace Talrotro.OfficeTools.DataModel.Charts
       {
         return ((IField)value).Mnemonic;
       }
+      if (destinationType == typeof(IField) && value is IField)
+      {
+        return value;
+      }
       return base.ConvertTo(context, culture, value, destinationType);
     }
     /// <summary>

@@ -79,15 +79,15 @@ namespace Talrotro.OfficeTools.DataModel
                     return FieldMarketApplicabilityMask.MUNICIPAL;
                 case MARKETSECTOR.MARKETSECTOR_Muni:
                 case MARKETSECTOR.MUNI:
-                    return FieldMarketApplicabilityMask.MONEY_MKT;
+                    return FieldMarketApplicabilityMask.MUNICIPAL;
                 case MARKETSECTOR.MARKETSECTOR_M_Mkt:
                 case MARKETSECTOR.M_MKT:
-                    return FieldMarketApplicabilityMask.PHYSICAL_COMMOD;
+                    return FieldMarketApplicabilityMask.MONEY_MKT;
                 case MARKETSECTOR.MARKETSECTOR_Pfd:
                 case MARKETSECTOR.PFD:
                     return FieldMarketApplicabilityMask.PREFERRED;
                 case MARKETSECTOR.MARKETSECTOR_Physical:
-                    throw new ArgumentException();
+                    return FieldMarketApplicabilityMask.PHYSICAL_COMMOD;
                 default:
                     throw new NotImplementedException();
             }

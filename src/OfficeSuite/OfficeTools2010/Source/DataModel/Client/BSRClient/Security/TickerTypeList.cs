@@ -97,7 +97,7 @@ namespace Talrotro.OfficeTools.DataModel
         /// </returns>
         public override string ToString()
         {
-            return this.name.ToString();
+            return this.name ?? string.Empty;
         }
     }
 

@@ -56,7 +56,7 @@ namespace Talrotro.OfficeTools.DataModel
                 int location2 = Array.IndexOf(AllStandard, ms2);
 
                 if (location1 < 0)
-                    return 1;
+                    return location2 < 0 ? ms1.CompareTo(ms2) : 1;
                 if (location2 < 0)
                     return -1;
 
@@ -126,6 +126,8 @@ namespace Talrotro.OfficeTools.DataModel
                 return MARKETSECTOR.MTGE;
             else if (v == ToString(MARKETSECTOR.MUNI).ToLower())
                 return MARKETSECTOR.MUNI;
+            else if (v == ToString(MARKETSECTOR.PFD).ToLower())
+                return MARKETSECTOR.PFD;
             else if (v == ToString(MARKETSECTOR.EQUITY).ToLower())
                 return MARKETSECTOR.EQUITY;
             else if (v == ToString(MARKETSECTOR.INDIC).ToLower())

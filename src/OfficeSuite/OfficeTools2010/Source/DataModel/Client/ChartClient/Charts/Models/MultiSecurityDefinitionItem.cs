@@ -143,6 +143,7 @@ namespace Talrotro.OfficeTools.DataModel.Charts
             {
                 _fields.Remove(f);
             }
+            OnChanged();
         }
 
         /// <summary>
@@ -155,6 +156,7 @@ namespace Talrotro.OfficeTools.DataModel.Charts
             {
                 _fields.Remove(f);
             }
+            OnChanged();
         }
 
         

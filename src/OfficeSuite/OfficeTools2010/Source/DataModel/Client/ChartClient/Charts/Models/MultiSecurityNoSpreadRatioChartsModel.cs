@@ -83,7 +83,7 @@ namespace Talrotro.OfficeTools.DataModel.Charts
 
         private DataStyle _dataStyle = DataStyle.Bar;
 
-        private Period _period;
+        private Period _period = Period.Daily;
 
         private MultiSecurityDefinitionItems _multiSecurityDefinitionItems = new MultiSecurityDefinitionItems();
 
