@@ -37,9 +37,9 @@ namespace Talrotro.OfficeTools.DataModel.Basv
         {
            this._timeout = 10000;
 
-            string pollingIntervalMSURL = "http://fundamentals.example:10799/eqfdmsrv/1/96";
+            string serviceUrl = "http://fundamentals.example:10799/eqfdmsrv/1/96";
 
-            serviceConfig = new ServiceInformation(pollingIntervalMSURL);
+            serviceConfig = new ServiceInformation(serviceUrl);
 
             InitConnector();
          }
