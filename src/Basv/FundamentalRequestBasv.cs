@@ -333,7 +333,7 @@ namespace Talrotro.OfficeTools.DataModel.Basv
                 request.Item = getTransparencyRequest.underlying;
                 string guid = Guid.NewGuid().ToString();
                 if (logDT) DebugLogging(typeof(eqfdmsrv.Request), request, guid, "req");
-                eqfdmsrv.Response response = this._eqfdmsrvConnector.SendRequest(request, 10000, false);
+                eqfdmsrv.Response response = this._eqfdmsrvConnector.SendRequest(request, _timeout, false);
                 if (logDT) DebugLogging(typeof(eqfdmsrv.Response), response, guid, "rsp");
                 if (ApiRegistrySettings.IsDisabledV2TransparencyRequest)
                 {
@@ -419,7 +419,7 @@ namespace Talrotro.OfficeTools.DataModel.Basv
                 request.Item = getTransparencyRequest.underlying;
                 string guid = Guid.NewGuid().ToString();
                 if (logDT) DebugLogging(typeof(eqfdmsrv.Request), request, guid, "req");
-                Response response = this._eqfdmsrvConnector.SendRequest(request, 10000, false);
+                Response response = this._eqfdmsrvConnector.SendRequest(request, _timeout, false);
                 if (logDT) DebugLogging(typeof(eqfdmsrv.Response), response, guid, "rsp");
                 if (ApiRegistrySettings.IsDisabledV2TransparencyRequest)
                 {
@@ -796,7 +796,7 @@ namespace Talrotro.OfficeTools.DataModel.Basv
                 Request request = new Request();
                 request.ItemElementName = ItemChoiceType1.FieldDescriptionRequest;
                 request.Item = req;
-                return _eqfdmsrvConnector.SendRequest(request, 10000, false);
+                return _eqfdmsrvConnector.SendRequest(request, _timeout, false);
 
             }
             catch (Exception e)
@@ -828,7 +828,7 @@ namespace Talrotro.OfficeTools.DataModel.Basv
                 Request request = new Request();
                 request.ItemElementName = ItemChoiceType1.PeriodNotesRequest;
                 request.Item = req;
-                return _eqfdmsrvConnector.SendRequest(request, 10000, false);
+                return _eqfdmsrvConnector.SendRequest(request, _timeout, false);
 
             }
             catch (Exception e)
@@ -858,7 +858,7 @@ namespace Talrotro.OfficeTools.DataModel.Basv
                 Request request = new Request();
                 request.ItemElementName = ItemChoiceType1.MetaDataRequest;
                 request.Item = req;
-                eqfdmsrv.Response response = _eqfdmsrvConnector.SendRequest(request, 10000, false);
+                eqfdmsrv.Response response = _eqfdmsrvConnector.SendRequest(request, _timeout, false);
 
                 return response.Item as MetaDataResponseType;
             }
