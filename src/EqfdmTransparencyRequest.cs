@@ -265,7 +265,7 @@ namespace Talrotro.OfficeTools.DataModel
 
                         short fiscalYearTime;
                         short.TryParse(fiscalYear, out fiscalYearTime);
-                        transparencyData.fiscalYear = (int)fiscalYearTime;
+                        transparencyData.fiscalYear = fiscalYearTime;
 
                         transparencyData.fiscalPeriod = fiscalPeriodRaw;
                         transparencyData.fieldId =
