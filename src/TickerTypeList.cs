@@ -118,18 +118,17 @@ namespace Talrotro.OfficeTools.DataModel
             {
                 var xml = new XPathDocument(stream).CreateNavigator();
 
-                var prezItems = xml.Select("/TickerTypes/TickerType");
-                var prezItem = prezItems.Current;
-                int count = prezItems.Count;
+                var items = xml.Select("/TickerTypes/TickerType");
+                var item = items.Current;
+                int count = items.Count;
                 this.masterList = new TickerType[count];
                 for (int i = 0; i < count; i++)
                 {
-                    prezItems.MoveNext();
-                    string name = prezItem.GetAttribute("Name", string.Empty);
-                    string value = prezItem.GetAttribute("Value", string.Empty);
-                    bool deprecated = prezItem.GetAttribute("Deprecated", string.Empty) == "true";
-                    var instance = new TickerType(name, (QUALIFIER)Enum.Parse(typeof(QUALIFIER), value), deprecated);
-                    this.masterList[i] = instance;
+                    items.MoveNext();
+                    string name = item.GetAttribute("Name", string.Empty);
+                    string value = item.GetAttribute("Value", string.Empty);
+                    bool deprecated = item.GetAttribute("Deprecated", string.Empty) == "true";
+                    this.masterList[i] = new TickerType(name, (QUALIFIER)Enum.Parse(typeof(QUALIFIER), value), deprecated);
                 }
             }
         }
