@@ -73,8 +73,7 @@ namespace Talrotro.OfficeTools.DataModel.Charts
 
         try
         {
-          IField field = new FakeField((string)value);
-          return field;
+          return new FakeField((string)value);
         }
         catch
         {
