@@ -27,8 +27,7 @@ namespace Talrotro.OfficeTools.DataModel
 				{
 					timeout = Convert.ToInt32( msTimeout );
 				}
-				IFieldFactory factory = MetadataServiceFactory.Service.GetFieldFactory( timeout );
-				return factory;
+				return MetadataServiceFactory.Service.GetFieldFactory( timeout );
 			}
 		}
 
