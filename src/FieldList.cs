@@ -65,7 +65,7 @@ namespace Talrotro.OfficeTools.DataModel
         public void Reorder(int sourceIndex, int targetIndex)
         {
             IField source = fields[sourceIndex];
-            fields.RemoveAt((sourceIndex));
+            fields.RemoveAt(sourceIndex);
             fields.Insert(targetIndex, source);
             OnChanged();
         }
