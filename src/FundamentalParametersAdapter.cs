@@ -33,11 +33,11 @@ namespace Talrotro.OfficeTools.DataModel
             Regex formatRegEx = new Regex(pattern, RegexOptions.IgnoreCase);
             string dateStandardizedFormat = formatRegEx.Replace(blendingDate, replacementFormat);
             // F05 -> FY05
-            string pattern4_2 = @"F(\s*\d\d)";
-            string replacementFormat4_2 = @"FY$1";
-            formatRegEx = new Regex(pattern4_2, RegexOptions.IgnoreCase);
+            string fyPattern = @"F(\s*\d\d)";
+            string fyReplacementFormat = @"FY$1";
+            formatRegEx = new Regex(fyPattern, RegexOptions.IgnoreCase);
 
-            string fyStandardizedFormat = formatRegEx.Replace(dateStandardizedFormat, replacementFormat4_2);
+            string fyStandardizedFormat = formatRegEx.Replace(dateStandardizedFormat, fyReplacementFormat);
 
             return fyStandardizedFormat.Trim();
         }
