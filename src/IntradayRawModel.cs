@@ -35,9 +35,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showType; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showType);
+                var changed = !value.Equals(_showType);
                 _showType = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showType, new EventArgs());
                 }
@@ -49,9 +49,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showPrice; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showPrice);
+                var changed = !value.Equals(_showPrice);
                 _showPrice = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showPrice, new EventArgs());
                 }
@@ -63,9 +63,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showSize; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showSize);
+                var changed = !value.Equals(_showSize);
                 _showSize = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showSize, new EventArgs());
                 }
@@ -77,9 +77,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showConditionCodes; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showConditionCodes);
+                var changed = !value.Equals(_showConditionCodes);
                 _showConditionCodes = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showConditionCodes, new EventArgs());
                 }
@@ -91,9 +91,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showQRMEquivalent; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showQRMEquivalent);
+                var changed = !value.Equals(_showQRMEquivalent);
                 _showQRMEquivalent = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showQRMEquivalent, new EventArgs());
                 }
@@ -105,9 +105,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showExchangeCode; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showExchangeCode);
+                var changed = !value.Equals(_showExchangeCode);
                 _showExchangeCode = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showExchangeCode, new EventArgs());
                 }
@@ -119,9 +119,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showBrokerCodes; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showBrokerCodes);
+                var changed = !value.Equals(_showBrokerCodes);
                 _showBrokerCodes = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showBrokerCodes, new EventArgs());
                 }
@@ -133,9 +133,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showRPSCodes; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showRPSCodes);
+                var changed = !value.Equals(_showRPSCodes);
                 _showRPSCodes = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showRPSCodes, new EventArgs());
                 }
@@ -147,9 +147,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showRPTParty; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showRPTParty);
+                var changed = !value.Equals(_showRPTParty);
                 _showRPTParty = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showRPTParty, new EventArgs());
                 }
@@ -161,9 +161,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showRPTContra; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showRPTContra);
+                var changed = !value.Equals(_showRPTContra);
                 _showRPTContra = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showRPTContra, new EventArgs());
                 }
@@ -175,9 +175,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showRPTRemuneration; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showRPTRemuneration);
+                var changed = !value.Equals(_showRPTRemuneration);
                 _showRPTRemuneration = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showRPTRemuneration, new EventArgs());
                 }
@@ -189,9 +189,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showRPTAtsIndicator; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showRPTAtsIndicator);
+                var changed = !value.Equals(_showRPTAtsIndicator);
                 _showRPTAtsIndicator = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showRPTAtsIndicator, new EventArgs());
                 }
@@ -203,9 +203,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showBICMICCodes; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showBICMICCodes);
+                var changed = !value.Equals(_showBICMICCodes);
                 _showBICMICCodes = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showBICMICCodes, new EventArgs());
                 }
@@ -217,9 +217,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showTradeTime; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showTradeTime);
+                var changed = !value.Equals(_showTradeTime);
                 _showTradeTime = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showTradeTime, new EventArgs());
                 }
@@ -231,9 +231,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showTradeYield; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showTradeYield);
+                var changed = !value.Equals(_showTradeYield);
                 _showTradeYield = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showTradeYield, new EventArgs());
                 }
@@ -245,9 +245,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showActionCodes; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showActionCodes);
+                var changed = !value.Equals(_showActionCodes);
                 _showActionCodes = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showActionCodes, new EventArgs());
                 }
@@ -259,9 +259,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showIndicatorCodes; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showIndicatorCodes);
+                var changed = !value.Equals(_showIndicatorCodes);
                 _showIndicatorCodes = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showIndicatorCodes, new EventArgs());
                 }
@@ -273,9 +273,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showUpfrontPrice; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showUpfrontPrice);
+                var changed = !value.Equals(_showUpfrontPrice);
                 _showUpfrontPrice = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showUpfrontPrice, new EventArgs());
                 }
@@ -287,9 +287,9 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _showSpread; }
             set
             {
-                var shouldUpdateNotes = !value.Equals(_showSpread);
+                var changed = !value.Equals(_showSpread);
                 _showSpread = value;
-                if (shouldUpdateNotes)
+                if (changed)
                 {
                     OnChanged(_showSpread, new EventArgs());
                 }
