@@ -12,7 +12,7 @@ namespace Talrotro.OfficeTools.DataModel
         public IntradayRawModelEvent()
         {
             this._selectedEvents = new FieldList(new IField[] { });
-            this._selectedEvents.Changed += new EventHandler(_selectedFields_Changed);
+            this._selectedEvents.Changed += new EventHandler(_selectedEvents_Changed);
         }
         #endregion
 
@@ -23,7 +23,7 @@ namespace Talrotro.OfficeTools.DataModel
             get { return _selectedEvents; }
         }
 
-        private void _selectedFields_Changed(object sender, EventArgs e)
+        private void _selectedEvents_Changed(object sender, EventArgs e)
         {
             this.OnChanged(sender, e);
         }
