@@ -194,17 +194,17 @@ namespace Talrotro.OfficeTools.DataModel
 
             public void SetOverridden(IField overridable, bool set)
             {
-                List<IField> overrideIndexes = this.model.overriddenFields[this.reactiveIndex];
+                List<IField> overridden = this.model.overriddenFields[this.reactiveIndex];
                 if (set)
                 {
-                    if (!overrideIndexes.Contains(overridable))
+                    if (!overridden.Contains(overridable))
                     {
-                        overrideIndexes.Add(overridable);
+                        overridden.Add(overridable);
                     }
                 }
                 else
                 {
-                    overrideIndexes.Remove(overridable);
+                    overridden.Remove(overridable);
                     this[overridable] = null;
                 }
             }
