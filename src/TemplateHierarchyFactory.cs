@@ -140,7 +140,7 @@ namespace Talrotro.OfficeTools.DataModel
 
             model.Templates = new DbgTemplate[library.DBGTemplates.Length];
 
-            int arrrayIndex = 0;
+            int arrayIndex = 0;
 
             // Build Templates
             foreach (Template t in library.DBGTemplates)
@@ -148,8 +148,8 @@ namespace Talrotro.OfficeTools.DataModel
                 DbgTemplate template = new DbgTemplate();
                 try
                 {
-                    model.Templates[arrrayIndex] = template;
-                    template.arrayIndex = arrrayIndex++;
+                    model.Templates[arrayIndex] = template;
+                    template.arrayIndex = arrayIndex++;
                     template.author = t.author;
                     template.authorUUID = t.authorUUID;
                     template.date = t.date;
