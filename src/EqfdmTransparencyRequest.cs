@@ -263,9 +263,9 @@ namespace Talrotro.OfficeTools.DataModel
                         getTransparencyResponse.transparencyTreeData = new GetTransparencyData[1] { transparencyData };
                         transparencyData.url = "http://portal.example/ard_viewer/RenderWithSrcDoc.do?type=doc";
 
-                        short fiscalYearTime;
-                        short.TryParse(fiscalYear, out fiscalYearTime);
-                        transparencyData.fiscalYear = fiscalYearTime;
+                        short parsedFiscalYear;
+                        short.TryParse(fiscalYear, out parsedFiscalYear);
+                        transparencyData.fiscalYear = parsedFiscalYear;
 
                         transparencyData.fiscalPeriod = fiscalPeriodRaw;
                         transparencyData.fieldId =

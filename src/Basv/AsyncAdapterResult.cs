@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using Talrotro.OfficeTools.DataModel.Charts;
 
 namespace Talrotro.OfficeTools.DataModel.Basv
 {

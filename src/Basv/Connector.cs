@@ -114,9 +114,9 @@ namespace Talrotro.OfficeTools.DataModel.Basv
                     using (Stream responseStream = httpWebResponse.GetResponseStream())
                     {
                         cancellationToken.ThrowIfCancellationRequested();
-                        using (var streadReader = new StreamReader(responseStream))
+                        using (var streamReader = new StreamReader(responseStream))
                         {
-                            responseStr = streadReader.ReadToEnd().Trim();
+                            responseStr = streamReader.ReadToEnd().Trim();
                         }
                     }
                 }
@@ -273,8 +273,8 @@ namespace Talrotro.OfficeTools.DataModel.Basv
         public static object XmlStringToObject(string xmlString, Type objType) 
         {
             var xsSubmit = new XmlSerializer(objType);
-            var xmlSourceStreem = new MemoryStream((new UTF8Encoding(true, true)).GetBytes(xmlString));
-            return xsSubmit.Deserialize(xmlSourceStreem);
+            var xmlSourceStream = new MemoryStream((new UTF8Encoding(true, true)).GetBytes(xmlString));
+            return xsSubmit.Deserialize(xmlSourceStream);
         }
 
         public static string ObjectToXmlString(object obj)

@@ -598,8 +598,8 @@ namespace Talrotro.OfficeTools.DataModel.Basv
             dataRequestType.filingStatus1 = filingStatus;
             dataRequestType.filingStatus2 = filingStatus;
             dataRequestType.dateRange = new DateRange();
-            dataRequestType.dateRange.beginDate = GetFormatetdDateRange(dateRange.StartDate);
-            dataRequestType.dateRange.endDate = GetFormatetdDateRange(dateRange.EndDate);
+            dataRequestType.dateRange.beginDate = GetFormattedDateRange(dateRange.StartDate);
+            dataRequestType.dateRange.endDate = GetFormattedDateRange(dateRange.EndDate);
             dataRequestType.periodicity = periodicity;
             dataRequestType.displayOrder = displayOrder;
             switch (periodicity)
@@ -938,7 +938,7 @@ namespace Talrotro.OfficeTools.DataModel.Basv
         /// </summary>
         /// <param name="extendedDate"></param>
         /// <returns></returns>
-        private string GetFormatetdDateRange(ExtendedDate extendedDate)
+        private string GetFormattedDateRange(ExtendedDate extendedDate)
         {
             if (extendedDate.IsRelative)
             {
@@ -1154,7 +1154,7 @@ namespace Talrotro.OfficeTools.DataModel.Basv
             dataRequestType.showOperationIdsSpecified = true;
             dataRequestType.thousandsSeparator = ThousandsSeparator.Comma;
             dataRequestType.scaling = UserDefaultScaling.Default;
-            dataRequestType.pPeriodChoice = periodicity; ;
+            dataRequestType.pPeriodChoice = periodicity;
             dataRequestType.pPeriodChoiceSpecified = true;
             dataRequestType.industry = securityInfoResponse.specialIndustryType;
             dataRequestType.industrySpecified = true;

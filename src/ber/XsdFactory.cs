@@ -90,9 +90,9 @@ namespace ber {
 	
 	    public static IEncoder CreateEncoder() {
 			Init();
-			IEncoder d = Asn1Factory.createEncoder(_encodingRules);
-			d.SetProperties(_encoderProperties);
-			return d;
+			IEncoder e = Asn1Factory.createEncoder(_encodingRules);
+			e.SetProperties(_encoderProperties);
+			return e;
 		}
 	
 	    public static bool IsPreEncodingForConstructedOf()
