@@ -157,9 +157,9 @@ namespace Talrotro.OfficeTools.DataModel
         {
             get
             {
-                ExcelAddress tempAddress = new ExcelAddress(this.topLeft.Book, this.topLeft.Sheet + "_m", "A", "1", "A", "1");
+                ExcelAddress tempAddress = new ExcelAddress(this.topLeft.Book, this.topLeft.Sheet + TRANSPARENCY_MARKER, "A", "1", "A", "1");
 
-                ExcelAddress currentTemplateAddress = new ExcelAddress(topLeft.Book, topLeft.Sheet + "_m", topLeft.Column, topLeft.Row, topLeft.Column2, topLeft.Row2);
+                ExcelAddress currentTemplateAddress = new ExcelAddress(topLeft.Book, topLeft.Sheet + TRANSPARENCY_MARKER, topLeft.Column, topLeft.Row, topLeft.Column2, topLeft.Row2);
 
                 currentTemplateAddress = currentTemplateAddress.OffsetBy(0, ROW.ROW_END +1);
 
